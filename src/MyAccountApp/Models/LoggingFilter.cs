@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
 using EVROLIN.Business;
-using EVROLIN.Data;
 using App.BO;
 using System.Configuration;
 using PersonifyConnector;

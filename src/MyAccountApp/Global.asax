@@ -1,0 +1,1 @@
+<%@ Application Inherits="MyAccountApp.MvcApplication" %>
