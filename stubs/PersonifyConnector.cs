@@ -46,7 +46,7 @@ namespace PersonifyConnector
 
         public static List<string> GetShoppingCartItems(string masterCustomerId, int subCustomerId)
         {
-            return GetCustomer(masterCustomerId, subCustomerId).Elements("cart").Select(c => c.Value).ToList();
+            return GetCustomer(masterCustomerId, subCustomerId)?.Elements("cart").Select(c => c.Value).ToList() ?? new List<string>();
         }
     }
 }

@@ -25,9 +25,9 @@ namespace EVROLIN.Business
 
         public static List<string> GetActiveMemberships(string masterCustomerId, int subCustomerId)
         {
-            return AppProvider.GetCustomer(masterCustomerId, subCustomerId).Elements("membership")
+            return AppProvider.GetCustomer(masterCustomerId, subCustomerId)?.Elements("membership")
                 .Where(m => (DateTime)m.Attribute("end") >= DateTime.Today)
-                .Select(m => (string)m.Attribute("code")).ToList();
+                .Select(m => (string)m.Attribute("code")).ToList() ?? new List<string>();
         }
     }
 }
