@@ -72,11 +72,7 @@ namespace EVROLIN.MyAccountApp
                                 if (ctUser.CurrentMemberships != null && ctUser.CurrentMemberships.Count > 0)
                                     ctUser.MembershipExists = true;
 
-                                bool ctRenewalExists = false;
-                                bool ctMembership = false;
-
-
-                                HttpContext.Current.Session["MembershipExists"] = ctUser.RenewalExists ||  ctMembership || ctUser.MembershipExists;
+                                HttpContext.Current.Session["MembershipExists"] = ctUser.RenewalExists || ctUser.MembershipExists;
                                 HttpContext.Current.Session["RenewalExists"] = ctUser.RenewalExists;
 
 
