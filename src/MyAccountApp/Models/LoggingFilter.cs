@@ -56,12 +56,12 @@ namespace EVROLIN.MyAccountApp
                     string DecryptedIdString = SSOProvider.TIMSSCustomerIdentifierGet(decryptedToken);
                     if (!string.IsNullOrEmpty(DecryptedIdString))
                     {                       
-                        string[] ts = DecryptedIdString.Split('|');
-                        if (ts != null && ts.Length == 2)
+                        string[] customerIdParts = DecryptedIdString.Split('|');
+                        if (customerIdParts != null && customerIdParts.Length == 2)
                         {
-                            string ssid = ts[0];
-                            int customerId = Convert.ToInt16(ts[1]);
-                            UserInfo ctUser = BusinessLayer.APIGetUserInfoById(ssid, customerId);
+                            string masterCustomerId = customerIdParts[0];
+                            int subCustomerId = Convert.ToInt16(customerIdParts[1]);
+                            UserInfo ctUser = BusinessLayer.APIGetUserInfoById(masterCustomerId, subCustomerId);
 
                             if (ctUser != null)
                             {
